@@ -202,9 +202,9 @@ namespace PixivScouter
             {
                 foreach (string key in GLOBAL_KEYS)
                 {
-                    // Values are wrapped in quotes but inner quotes are not doubled, so a title or
-                    // caption containing a double quote breaks the column layout when read back.
-                    writer.Write("\"{0}\",\"{1}\"", key, GlobalVariables[key]);
+                    // Values are wrapped in quotes and inner quotes are doubled, so a title or
+                    // caption may hold quotes and commas.
+                    writer.Write("\"{0}\",\"{1}\"", key, GlobalVariables[key].Replace("\"", "\"\""));
                     writer.WriteLine();
                 }
                 writer.WriteLine("----");
@@ -219,7 +219,7 @@ namespace PixivScouter
                     for (int i = 0; i < SUMMARY_KEYS.Length; i++)
                     {
                         if (i > 0) writer.Write(",");
-                        writer.Write("\"{0}\"", summary[SUMMARY_KEYS[i]]);
+                        writer.Write("\"{0}\"", summary[SUMMARY_KEYS[i]].Replace("\"", "\"\""));
                     }
                     writer.WriteLine();
                 }
