@@ -263,9 +263,9 @@ namespace PixivScouter
 
         private void AddSummaries(HtmlDocument pageHTML, CookieContainer cookieContainer)
         {
-            // SelectNodes returns null when nothing matches, so a page with no work list throws
-            // here instead of adding nothing.
-            foreach (var liNode in pageHTML.DocumentNode.SelectNodes(".//div[@class=\"display_works linkStyleWorks\"]/ul/li"))
+            // SelectNodes returns null when nothing matches, so a page with no work list adds
+            // nothing through an empty collection.
+            foreach (var liNode in pageHTML.DocumentNode.SelectNodes(".//div[@class=\"display_works linkStyleWorks\"]/ul/li") ?? new HtmlNodeCollection(null))
             {
                 // id属性にIDが記述してあるliだけ
                 var nameAttr = liNode.Attributes[ID_KEY];
@@ -433,6 +433,9 @@ namespace PixivScouter
 
         public void GetImages(string destDir, IList<string> idList, string userName, string password)
         {
+            // A cancel left over from an earlier job must not stop this one.
+            m_cancelFlag = false;
+
             // ログイン
             CookieContainer cookieContainer;
             HtmlDocument pageHTML;
