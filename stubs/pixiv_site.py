@@ -127,8 +127,10 @@ class Handler(BaseHTTPRequestHandler):
         page = name.split('_p')[1] if '_p' in name else '0'
         known = (path == '/profile/%s/profile.png' % DATA['account']['pixiv_id']
                  or work is not None and page.isdigit() and int(page) < work['pages'] and parts[1:3] == ['img', DATA['account']['pixiv_id']])
-        if not host.endswith('.pixiv.net') or not known or not self.headers.get('Referer', '').startswith(('http://www.pixiv.net/', 'https://www.pixiv.net/')):
-            return self.reply(404 if not known else 403, 'text/plain', b'not found' if not known else b'forbidden')
+        if not host.endswith('.pixiv.net') or not known:
+            return self.reply(404, 'text/plain', b'not found')
+        if not self.headers.get('Referer', '').startswith(('http://www.pixiv.net/', 'https://www.pixiv.net/')):
+            return self.reply(403, 'text/plain', b'forbidden')
         self.reply(200, 'image/png', png(work['id'] + int(page) if work else 1))
 
 
