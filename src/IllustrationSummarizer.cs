@@ -68,10 +68,9 @@ namespace PixivScouter
         /// </summary>
         private static readonly Regex s_favoredRegex = new Regex(@"あなたを登録\(([0-9]+)\)");
         /// <summary>
-        /// Takes the first run of digits only, so a count written with thousands separators keeps
-        /// only its leading group.
+        /// Takes the first run of digits with its thousands separators, which are dropped on use.
         /// </summary>
-        private static readonly Regex s_bookmarkRegex = new Regex(@"[0-9]+");
+        private static readonly Regex s_bookmarkRegex = new Regex(@"[0-9][0-9,]*");
 
         /// <summary>
         /// Each pattern's group 1 is the number after a Japanese label on the list page; these
@@ -337,7 +336,7 @@ namespace PixivScouter
                     {
                         summary[BOOKMARK_COUNT_KEY] = s_bookmarkRegex
                             .Match(liNode.SelectSingleNode(".//a[@class=\"bookmark-count ui-tooltip\"]").InnerText)
-                            .Groups[0].Value;
+                            .Groups[0].Value.Replace(",", "");
                     }
                     catch
                     {
@@ -524,11 +523,16 @@ namespace PixivScouter
             request.CookieContainer = cookieContainer;
             request.Referer = referer;
             var response = request.GetResponse();
-            // GDI+ images need their source stream to stay open while in use, yet the stream is
-            // closed right after this.
-            Image image = Image.FromStream(response.GetResponseStream());
-            response.GetResponseStream().Close();
-            return image;
+            try
+            {
+                // GDI+ images need their source stream to stay open while in use, yet the stream
+                // is closed right after this, even if decoding throws.
+                return Image.FromStream(response.GetResponseStream());
+            }
+            finally
+            {
+                response.GetResponseStream().Close();
+            }
         }
         private HtmlDocument GetHtmlDocument(string url, CookieContainer cookieContainer, string referer)
         {
