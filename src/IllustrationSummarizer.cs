@@ -267,11 +267,11 @@ namespace PixivScouter
             foreach (var liNode in pageHTML.DocumentNode.SelectNodes(".//div[@class=\"display_works linkStyleWorks\"]/ul/li") ?? new HtmlNodeCollection(null))
             {
                 // id属性にIDが記述してあるliだけ
-                var nameAttr = liNode.Attributes[ID_KEY];
-                if (nameAttr != null && s_idRegex.IsMatch(nameAttr.Value))
+                var idAttr = liNode.Attributes[ID_KEY];
+                if (idAttr != null && s_idRegex.IsMatch(idAttr.Value))
                 {
                     var summary = new Dictionary<string, string>();
-                    summary[ID_KEY] = s_idRegex.Match(nameAttr.Value).Groups[1].Value;
+                    summary[ID_KEY] = s_idRegex.Match(idAttr.Value).Groups[1].Value;
                     summary[TITLE_KEY] = liNode.SelectSingleNode(".//img").ParentNode.InnerText;
 
                     // Counts default to empty so a work missing a label still has every key for
