@@ -540,8 +540,7 @@ namespace PixivScouter
             request.CookieContainer = cookieContainer;
             request.Method = "GET";
             request.Referer = referer;
-            var pageHTML = GetResponseHTML(request);
-            return pageHTML;
+            return GetResponseHTML(request);
         }
 
         private bool m_cancelFlag;
